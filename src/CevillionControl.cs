@@ -60,12 +60,13 @@ public class CevillionControl : MonoBehaviour
         {
 
             // Reaching the seat target hides the student and raises GameController's one-frame
-            // flag.
+            // flag and the bus's, which closes the door and frees the bus.
             if (col.gameObject.tag == "InTarget")
             {
 
                 gameObject.SetActive(false);
                 _gamePlayController.ChrecterSit = true;
+                _bus.CivilianSit = true;
 
 
             }

@@ -63,8 +63,8 @@ public class GuiControl : MonoBehaviour
     public void lavelSlection()
     {
         AdsObj.unityAdsWithAdmob();
-        // Reports 3 to LevelManger before leaving for level selection.
-        LevelManger.ins.LevelCompleted(3);
+        // Reports 3 to LavelManager before leaving for level selection.
+        LavelManager.ins.LevelCompleted(3);
 		UnityEngine.SceneManagement.SceneManager.LoadScene ("LevelSelection");
     }
 

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// The bus door: takes the one-shot open and close requests, plays them, and lets students off
+/// while it is open.
+/// </summary>
+public class door : MonoBehaviour
+{
+    public static door instance { get; set; }
+
+    public bool openDoor;
+    public bool closeDoor;
+    public bool dropNow;
+
+    private Animator anim;
+
+    void Awake()
+    {
+        if (instance == null) { instance = this; }
+    }
+
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+    }
+
+    void Update()
+    {
+        if (openDoor)
+        {
+            openDoor = false;
+            anim.Play("Open");
+            dropNow = true;
+        }
+        if (closeDoor)
+        {
+            closeDoor = false;
+            anim.Play("Close");
+            dropNow = false;
+        }
+    }
+}
