@@ -73,7 +73,8 @@ public static class Scenes
         var schools = new[] { Solid("School1", "School", 0, 80, 3, true).transform, Solid("School2", "School", 80, 80, 3, true).transform };
         var popup = Add<Canvas>("WallHitPopup");
         var health = Add<Image>("HealthBar");
-        var parkingBar = Add<Image>("ParkingBarBase");
+        var parkingBase = Add<Image>("ParkingBarBase");
+        var parkingBar = Add<Image>("ParkingBar", 0, 0, parkingBase.gameObject);
         var fail = Add<Canvas>("LevelFailCanvas");
         selection.Bus = new GameObject[2];
         for (int i = 0; i < 2; i++)
@@ -91,8 +92,8 @@ public static class Scenes
             driver._HomeToVisit = new[] { 2, 2 };
             driver.colusionScore = popup;
             driver.hBar = health;
-            driver.pbas = parkingBar;
-            driver.pbar = Add<Image>("ParkingBar", 0, 0, parkingBar.gameObject);
+            driver.pbas = parkingBase;
+            driver.pbar = parkingBar;
             driver.LevelFailCanvas = fail;
             var arrow = Add<LookAt>("Arrow", 0, 0, bus);
             arrow._PickParkings = stops;

@@ -87,9 +87,9 @@ public class LevelTests : Play
         Assert.False(bus.colusionScore.gameObject.activeSelf);
         for (int hit = 2; hit <= 7; hit++) Do("drive Yard", "drive Wall");
         Assert.False(game.LevelFailCanvas.gameObject.activeSelf);
-        Do("drive Yard", "drive Wall");
+        Do("drive Yard", "drive Wall", "wait 1.1");
         Assert.True(game.LevelFailCanvas.gameObject.activeSelf);
-        Assert.Equal(RigidbodyConstraints.FreezeAll, bus.GetComponent<Rigidbody>().constraints);
+        Assert.Equal((RigidbodyConstraints.FreezeAll, 0.0001f), (bus.GetComponent<Rigidbody>().constraints, Time.timeScale));
     }
 
     [Theory]
