@@ -193,7 +193,6 @@ namespace UnityEngine
         public GameObject gameObject { get; }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class RequireComponent : Attribute
     {
         public readonly Type[] types;
