@@ -79,7 +79,7 @@ public static class Scenes
         selection.Bus = new GameObject[2];
         for (int i = 0; i < 2; i++)
         {
-            var bus = Hidden(Solid("Bus" + (i + 1), "Player", 0, 0, 2, false).gameObject);
+            var bus = Solid("Bus" + (i + 1), "Player", 0, 0, 2, false).gameObject;
             bus.AddComponent<Rigidbody>();
             var driver = bus.AddComponent<BsController>();
             bus.AddComponent<RCC_CarControllerV3>();

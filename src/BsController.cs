@@ -47,17 +47,23 @@ public class BsController : MonoBehaviour
     public bool busIsReached;
 
     /// <summary>
-    /// Only the first instance registers, and a later one returns before reading the level, so its
-    /// indexLevel stays 0 and Start would index -1.
+    /// Every bus reads the level, so whichever one BusSelection shows can start.
     /// </summary>
     void Awake() 
 	{
         if (instance == null) { instance = this; }
-        else { return; }
 
         // LevelNumber is 1-based; every per-level array here is read at indexLevel - 1.
         indexLevel = PlayerPrefs.GetInt ("LevelNumber");
 	}
+
+    /// <summary>
+    /// BusSelection shows the chosen bus last, so it is the instance that LookAt follows.
+    /// </summary>
+    void OnEnable()
+    {
+        instance = this;
+    }
 
 	void Start ()
 	{

@@ -58,8 +58,8 @@ public class GameStart : MonoBehaviour
 
     void Update()
     {
-        // GetKey fires on every frame the key is held, so Exit runs repeatedly.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown fires once a press, so holding the key opens the exit window once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Exit();
         }

@@ -14,9 +14,12 @@ public class door : MonoBehaviour
 
     private Animator anim;
 
-    void Awake()
+    /// <summary>
+    /// The chosen bus is shown last, so its door is the one that opens.
+    /// </summary>
+    void OnEnable()
     {
-        if (instance == null) { instance = this; }
+        instance = this;
     }
 
     void Start()

@@ -25,6 +25,7 @@ public class LevelTests : Play
         Assert.Same(selection.Bus[1], bus.gameObject);
         Assert.Equal(bus._busPos[0].transform.position, bus.transform.position);
         Assert.Equal(new[] { true, false, false }, arrow._PickParkings.Select(p => p.gameObject.activeSelf));
+        Assert.All(arrow._DropParkings, d => Assert.False(d.gameObject.activeSelf));
         Assert.Equal(new[] { true, false, false }, game._Students.Select(s => s.activeSelf));
         Assert.Equal("01:00", game.timeText.text);
         Do("wait 6");
@@ -106,7 +107,7 @@ public class LevelTests : Play
         var way = school.position - arrow.transform.position;
         Assert.True(Vector3.Distance(way * (1 / way.magnitude), arrow.transform.forward) < 0.01f);
         Do("drive School" + level, "wait 1");
-        Assert.Equal("Open", door.instance.GetComponent<Animator>().state);
+        Assert.Equal("Open", driver.GetComponentInChildren<door>().GetComponent<Animator>().state);
         var walking = GameObject.FindGameObjectsWithTag("DropCivilian");
         Assert.Equal(dropped, walking.Length);
         Assert.All(walking, w => Assert.Equal("Walk", w.GetComponent<Animator>().state));

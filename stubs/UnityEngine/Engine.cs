@@ -51,8 +51,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Awake, once, for every behaviour whose object is active; called after a build and on
-        /// SetActive(true).
+        /// Awake, once, for every behaviour whose object is active, and OnEnable for each one that
+        /// has just come alive; called after a build and on SetActive.
         /// </summary>
         internal static void Wake()
         {
@@ -64,6 +64,9 @@ namespace UnityEngine
                     b.awake = true;
                     Send(b, "Awake");
                 }
+                bool was = b.on;
+                b.on = Live(b);
+                if (b.on && !was) Send(b, "OnEnable");
             }
         }
 
@@ -210,10 +213,10 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 
-        /// <summary>Holds the key down for the next frame.</summary>
+        /// <summary>Presses the key down in the next frame.</summary>
         public static void Hold(KeyCode key) => held.Add(key);
 
-        public static bool GetKey(KeyCode key) => held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => held.Contains(key);
     }
 
     public static class PlayerPrefs

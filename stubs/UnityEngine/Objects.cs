@@ -52,7 +52,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             activeSelf = value;
-            if (value) Engine.Wake();
+            Engine.Wake();
         }
 
         public T GetComponent<T>() => parts.OfType<T>().FirstOrDefault();
@@ -139,7 +139,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        internal bool awake, started;
+        internal bool awake, on, started;
     }
 
     public class MonoBehaviour : Behaviour
