@@ -29,7 +29,7 @@ public class CameraRotate : MonoBehaviour
             transform.LookAt(point);//makes the camera look to it
             // Time.deltaTime returns the fixed step inside FixedUpdate, so the speed does not
             // depend on frame rate.
-            transform.RotateAround(point, new Vector3(0.0f, 1.0f, 0.0f), 10 * Time.deltaTime);//rotates the camera around the target
+            transform.RotateAround(point, Vector3.up, 10 * Time.deltaTime);//rotates the camera around the target
       
 	}
 }
