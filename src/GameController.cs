@@ -114,7 +114,7 @@ public class GameController : MonoBehaviour
 
 		scoreMenu.text = totalScore.ToString ();
 
-		// Fixed reward per level; LavelUpCorForZoo saves this plus a further 230.
+		// Fixed reward per level; LavelUpCor saves this plus a further 230.
 		lavelScore = 780;
 
 		TimeHint.SetActive (false);
@@ -130,7 +130,7 @@ public class GameController : MonoBehaviour
 		// arrival.
 		if (busReach) 
 		{
-            StartCoroutine (LavelUpCorForZoo ());
+            StartCoroutine (LavelUpCor ());
 		}
 
 		// Clamps the countdown at 0 and starts the fail sequence once it goes negative.
@@ -186,7 +186,7 @@ public class GameController : MonoBehaviour
         return "0" + value.ToString();
     }
 
-    IEnumerator LavelUpCorForZoo()
+    IEnumerator LavelUpCor()
     {
 		levelUp = true;
 		yield return new WaitForSeconds (5);
@@ -220,9 +220,9 @@ public class GameController : MonoBehaviour
     IEnumerator Wait_Hint()
 	{
 		
-		foreach (char S1 in Message.ToCharArray ()) 
+		foreach (char letter in Message.ToCharArray ()) 
 		{
-			AlignText [indexLevel].text += S1;
+			AlignText [indexLevel].text += letter;
 			// Typing effect: one character per frame plus a tiny delay.
 			yield return 0;
 			yield return new WaitForSeconds (0.001f);
