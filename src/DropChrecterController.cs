@@ -55,9 +55,9 @@ public class DropChrecterController : MonoBehaviour
 
                 // Searches by tag each iteration, so every active "DropCivilian" object is sent
                 // walking, not just the one just shown.
-                GameObject[] targets = GameObject.FindGameObjectsWithTag("DropCivilian");
+                GameObject[] civilians = GameObject.FindGameObjectsWithTag("DropCivilian");
 
-                foreach (GameObject go in targets)
+                foreach (GameObject go in civilians)
                 {
                     go.GetComponent<Animator>().Play("Walk");
                     go.GetComponent<UnityEngine.AI.NavMeshAgent>().SetDestination(GameObject.Find("DropCivillianTarget").transform.position);
@@ -72,9 +72,9 @@ public class DropChrecterController : MonoBehaviour
                 dropChrecters[i].SetActive(true);
 
 
-                GameObject[] targets = GameObject.FindGameObjectsWithTag("DropCivilian");
+                GameObject[] civilians = GameObject.FindGameObjectsWithTag("DropCivilian");
 
-                foreach (GameObject go in targets)
+                foreach (GameObject go in civilians)
                 {
                     go.GetComponent<Animator>().Play("Walk");
                     go.GetComponent<UnityEngine.AI.NavMeshAgent>().SetDestination(GameObject.Find("DropCivillianTarget").transform.position);
